@@ -1,5 +1,5 @@
 using UnityEngine;
-using GUIMain;
+using static GUIMain;
 using NgSdk;
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static GUIMain;
 using NgSdk;
 using NgSdk.Logs;
 

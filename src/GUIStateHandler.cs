@@ -184,11 +184,11 @@ public class GUIStateHandler : MonoBehaviour {
 	/// Returns the existing component when there is one. init is called only on a newly added state
 	/// handler, so reusing one never runs init twice. A null GameObject returns null.
 	/// </summary>
-	public static Component attachComponentTo<T>(GameObject gameObject) where T : Component
+	public static T attachComponentTo<T>(GameObject gameObject) where T : Component
 	{
 		if(gameObject != null)
 		{
-			Component component = gameObject.GetComponent<T>();
+			T component = gameObject.GetComponent<T>();
 			if(component != null)
 			{
 				return component;
@@ -197,7 +197,7 @@ public class GUIStateHandler : MonoBehaviour {
 			component = gameObject.AddComponent<T>();
 			if(component is GUIStateHandler)
 			{
-				((GUIStateHandler)component).init();
+				((GUIStateHandler)(object)component).init();
 			}
 			return component;
 		}

@@ -1,0 +1,5 @@
+public class CharInfo
+{
+	public int charId;
+	public int charUniqueNameId;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CutSceneProgramme : MonoBehaviour {
+	public static event System.Action cutSceneEndEvent;
+}

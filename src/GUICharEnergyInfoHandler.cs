@@ -1,0 +1,2 @@
+public class GUICharEnergyInfoHandler : GUIStateHandler {
+}

@@ -1,0 +1,2 @@
+public class GUILevelGiftStateHandler : GUIStateHandler {
+}

@@ -1,0 +1,7 @@
+public class GUILoginStateHandler : GUIStateHandler {
+
+	public override string getName()
+	{
+		return "Login";
+	}
+}

@@ -1,0 +1,7 @@
+public class GUIMainStateHandler : GUIStateHandler {
+
+	public override string getName()
+	{
+		return "Main";
+	}
+}

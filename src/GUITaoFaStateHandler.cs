@@ -1,0 +1,7 @@
+public class GUITaoFaStateHandler : GUIStateHandler {
+
+	public override string getName()
+	{
+		return "TaoFa";
+	}
+}

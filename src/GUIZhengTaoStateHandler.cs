@@ -1,0 +1,7 @@
+public class GUIZhengTaoStateHandler : GUIStateHandler {
+
+	public override string getName()
+	{
+		return "ZhengTao";
+	}
+}

@@ -1,0 +1,5 @@
+public class InvItemInfo
+{
+	public int itemId;
+	public int itemNameId;
+}

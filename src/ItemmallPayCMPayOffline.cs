@@ -1,0 +1,10 @@
+public class ItemmallPayCMPayOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "CMPay";
+		}
+	}
+}

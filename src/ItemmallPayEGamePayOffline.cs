@@ -1,0 +1,10 @@
+public class ItemmallPayEGamePayOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "EGamePay";
+		}
+	}
+}

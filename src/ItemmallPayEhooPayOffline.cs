@@ -1,0 +1,10 @@
+public class ItemmallPayEhooPayOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "EhooPay";
+		}
+	}
+}

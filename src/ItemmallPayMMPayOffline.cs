@@ -1,0 +1,10 @@
+public class ItemmallPayMMPayOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "MMPay";
+		}
+	}
+}

@@ -1,0 +1,10 @@
+public class ItemmallPayPurchased : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "Purchased";
+		}
+	}
+}

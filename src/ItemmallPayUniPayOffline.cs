@@ -1,0 +1,10 @@
+public class ItemmallPayUniPayOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "UniPay";
+		}
+	}
+}

@@ -1,0 +1,10 @@
+public class ItemmallPayXiaoMiOffline : ItemmallPay
+{
+	protected override string PayMethodName
+	{
+		get
+		{
+			return "XiaoMi";
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public class SupporterInfo
+{
+	public int supporterId;
+	public int charUniqueNameId;
+}
