@@ -219,12 +219,14 @@ public class Inventory : MonoBehaviour
 		return value.Length > 0 ? System.Array.ConvertAll(value.Split(','), int.Parse) : new int[0];
 	}
 
-	private static List<int[]> loadEntries(string key)
+	private List<int[]> loadEntries(string key)
 	{
 		List<int[]> list = new List<int[]>();
 		foreach (string entry in PlayerPrefs.GetString(key, string.Empty).Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
 		{
 			list.Add(System.Array.ConvertAll(entry.Split(':'), int.Parse));
+			// a save without "nextUID" must not hand out a uid it already holds
+			_nextUID = System.Math.Max(_nextUID, list[list.Count - 1][0] + 1);
 		}
 		return list;
 	}
