@@ -22,7 +22,7 @@ public static class Scenes
 		{
 			GameObject gui = new GameObject("GUI");
 			gui.AddComponent<GUIMain>();
-			gui.AddComponent<GUIMainEventHandler>();
+			gui.AddComponent<GUIMainEventHandler>()._guiFontList = new GUIFontInfo[0];
 			gui.AddComponent<AudioSource>();
 		}
 		else if (name == "Rfo_chi_begin_addition1")
