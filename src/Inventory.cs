@@ -169,7 +169,6 @@ public class Inventory : MonoBehaviour
 		PlayerPrefs.SetInt("battleEnergy", battleEnergy);
 		PlayerPrefs.SetInt("gameTimeSec", (int)gameTimeSec);
 		PlayerPrefs.SetInt("isVIP", isVIP ? 1 : 0);
-		PlayerPrefs.SetInt("nextUID", _nextUID);
 		PlayerPrefs.SetString("bitFlags", string.Join(",", bitFlagArray));
 		PlayerPrefs.SetString("tutorFlags", string.Join(",", System.Array.ConvertAll(tutorFlags, flag => flag ? 1 : 0)));
 		PlayerPrefs.SetString("chars", string.Join(",", charAttribArray.ConvertAll(c => c.uid + ":" + c.charId + ":" + c.level)));
@@ -186,7 +185,6 @@ public class Inventory : MonoBehaviour
 		battleEnergy = PlayerPrefs.GetInt("battleEnergy", BattleEnergyMax);
 		gameTimeSec = PlayerPrefs.GetInt("gameTimeSec", 0);
 		isVIP = PlayerPrefs.GetInt("isVIP", 0) > 0;
-		_nextUID = PlayerPrefs.GetInt("nextUID", 1);
 		int[] flag = loadFlags("bitFlags");
 		for (int i = 0; i < flag.Length && i < FLAG_COUNT; i++)
 		{
@@ -225,7 +223,7 @@ public class Inventory : MonoBehaviour
 		foreach (string entry in PlayerPrefs.GetString(key, string.Empty).Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
 		{
 			list.Add(System.Array.ConvertAll(entry.Split(':'), int.Parse));
-			// a save without "nextUID" must not hand out a uid it already holds
+			// new cards take uids past every loaded one
 			_nextUID = System.Math.Max(_nextUID, list[list.Count - 1][0] + 1);
 		}
 		return list;

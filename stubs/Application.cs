@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsPlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{

@@ -93,8 +93,6 @@ namespace UnityEngine
 		}
 
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 	}
 
 	// Only the identity is ever used: no scaling is applied.

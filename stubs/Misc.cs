@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
@@ -19,8 +19,6 @@ namespace UnityEngine
 		static readonly System.Random random = new System.Random();
 
 		public static int Range(int min, int max) => random.Next(min, max);
-
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
 
 	public static class Time

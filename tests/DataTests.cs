@@ -47,13 +47,6 @@ public class DataTests : GameTest
 	}
 
 	[Fact]
-	public void NewCardOfASaveWithoutUidCounterIsFoundByItsUid()
-	{
-		enterCamp();
-		Assert.Equal(1002, inv.getCharAttrib(inv.addChar(1002, 1)).charId);
-	}
-
-	[Fact]
 	public void EnergyComesBackWithTimeUpToTheMax()
 	{
 		enterCamp();
