@@ -41,7 +41,11 @@ public static class Scenes
 		{
 			new GameObject("StageInfoRes").AddComponent<StageInfoRes>();
 		}
-		else if (name != "cs1-scene" && name != "cs1-scene-lubu")
+		else if (name == "cs1-scene" || name == "cs1-scene-lubu")
+		{
+			new GameObject("CutSceneProgramme").AddComponent<CutSceneProgramme>();
+		}
+		else
 		{
 			Debug.LogError("no scene " + name);
 		}

@@ -30,6 +30,7 @@ namespace UnityEngine
 		static float? tapX, tapY;
 		static bool inFrame;
 		static readonly List<(MonoBehaviour target, string method, float due)> timers = new List<(MonoBehaviour, string, float)>();
+		static readonly List<Action> messages = new List<Action>();
 		static readonly List<(string name, bool additive)> loads = new List<(string, bool)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -41,6 +42,9 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			clock += FRAME_STEP;
+			Action[] due = messages.ToArray();
+			messages.Clear();
+			foreach (Action message in due) message();
 			Component[] all = components();
 			foreach (Component c in all)
 				if (active(c) && !c.started) { c.started = true; call(c, "Start"); }
@@ -72,6 +76,7 @@ namespace UnityEngine
 			PlayerPrefs.reset();
 			clock = 0;
 			timers.Clear();
+			messages.Clear();
 			loads.Clear();
 			drawn = new List<DrawCall>();
 			GUI.beginFrame();
@@ -95,6 +100,9 @@ namespace UnityEngine
 			tapX = tapY = null;
 			return true;
 		}
+
+		// A native plugin's answer: delivered at the start of the next frame, as Unity delivers its messages.
+		internal static void sendNextFrame(Action message) => messages.Add(message);
 
 		internal static void schedule(MonoBehaviour target, string method, float time) => timers.Add((target, method, clock + time));
 

@@ -71,7 +71,8 @@ public static class Unity360Plugin
 {
 	public static void init() { }
 
-	public static void login() => Unity360PluginMsgManager.sendAuthorizationCode("");
+	// Nobody signs in here: the answer is an empty code, sent on the next frame as a real sign-in answers after login returns.
+	public static void login() => EngineHost.sendNextFrame(() => Unity360PluginMsgManager.sendAuthorizationCode(""));
 }
 
 public static class Unity360PluginMsgManager

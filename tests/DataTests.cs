@@ -116,11 +116,26 @@ public class DataTests : GameTest
 			tap("login/btnPressToStart/1");
 			Assert.True(inv.tutorFlags[0]);
 			Assert.Equal(scene, Application.loadedLevelName);
+			frames(30);
+			Assert.Equal(scene, Application.loadedLevelName);
+			frames(2);
+			Assert.NotNull(drawn("main/bg/0"));
 		}
 		PlayerPrefs.SetString("tutorFlags", "1");
 		PlayerPrefs.Save();
 		restart();
 		tap("login/btnPressToStart/1");
 		Assert.Equal("Rfo_chi_camp", Application.loadedLevelName);
+
+		GameConfig.ENABLE_360_LOGIN = true;
+		restart();
+		tap("login/btnPressToStart/1");
+		Assert.NotNull(drawn(text(Popup, 0)));
+		frames(1);
+		Assert.Null(drawn(text(Popup, 0)));
+		Assert.True(drawn("login/btnPressToStart/1").enabled);
+		Unity360PluginMsgManager.sendAuthorizationCode("code");
+		frames(1);
+		Assert.NotNull(drawn("loginPage/bg/0"));
 	}
 }
