@@ -13,6 +13,7 @@ public class GUIMain : MonoBehaviour {
 		public Rect _rect;
 		public bool _visible = true;
 		public bool _isButton;
+		public bool _dummy;
 		public Texture2D[] _texture2DList;
 	}
 
@@ -70,7 +71,8 @@ public class GUIMain : MonoBehaviour {
 
 	/// <summary>
 	/// Each line is "screen NAME", "popup NAME", "group NAME x y w h [hidden]" or
-	/// "item|button NAME x y w h textureCount [hidden]"; a group belongs to the screen or popup
+	/// "item|button NAME x y w h textureCount [dummy] [hidden]"; a dummy component is one
+	/// that the event handler draws or presses itself. A group belongs to the screen or popup
 	/// above it and a component to the group above it.
 	/// </summary>
 	private void loadLayout(string layout)
@@ -124,6 +126,7 @@ public class GUIMain : MonoBehaviour {
 				component._rect = rect;
 				component._visible = visible;
 				component._isButton = word[0] == "button";
+				component._dummy = word.Length > 7 && word[7] == "dummy";
 				component._texture2DList = new Texture2D[int.Parse(word[6])];
 				for (int i = 0; i < component._texture2DList.Length; i++)
 				{
@@ -217,8 +220,8 @@ public class GUIMain : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A component that the event handler claims is drawn by it; a button is pressed here either
-	/// way, with an empty style when claimed.
+	/// A dummy component that the event handler claims is drawn by it; every other one is drawn
+	/// here. A button is pressed here either way, with an empty style when claimed.
 	/// </summary>
 	public void drawGUIComponentGroup(GUIComponentGroup group)
 	{
@@ -229,7 +232,7 @@ public class GUIMain : MonoBehaviour {
 			{
 				continue;
 			}
-			bool claimed = eventHandler.onDummyDrawComponent(group, 0, component);
+			bool claimed = component._dummy && eventHandler.onDummyDrawComponent(group, 0, component);
 			Texture2D texture = component._texture2DList.Length > 0 ? component._texture2DList[0] : null;
 			if (component._isButton)
 			{

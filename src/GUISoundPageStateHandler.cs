@@ -97,8 +97,8 @@ public class GUISoundPageStateHandler : GUIStateHandler {
 				
 				GUIMain._middleCenterLabel.normal.textColor = oldColor;
 			}
-			// Returning true for every component in this group marks them all as drawn here,
-			// including ones this method does not draw.
+			// Returning true for every component in this group claims its dummy ones; GUIMain asks
+			// only about those and draws the others itself.
 			return true;
 		}
 		

@@ -22,6 +22,9 @@ public class GuiTests : GameTest, PopupHandler
 	public void SoundPageSavesTheChoiceAndOpensTheStartPage()
 	{
 		startGame();
+		Assert.NotNull(drawn("soundPage/bg/0"));
+		Assert.NotNull(drawn("soundPage/btnOpen/0"));
+		Assert.Null(drawn("soundPage/cmLogo/0"));
 		EngineHost.tap(510, 335);
 		frames(2);
 		Assert.Equal(0, PlayerPrefs.GetInt("BGMusic", -1));
@@ -38,6 +41,11 @@ public class GuiTests : GameTest, PopupHandler
 		Assert.True(GameConfig.EnableBackgroundMusic && GameConfig.EnableSoundEffect);
 		Assert.True(GUIStartPageEventHandler.Instance.audio.isPlaying);
 		Assert.NotNull(drawn("login/btnPressToStart/1"));
+
+		EngineHost.reset();
+		GameConfig.GameServerID = GameConfig.ServerID.SERVER_CM;
+		startGame();
+		Assert.NotNull(drawn("soundPage/cmLogo/0"));
 	}
 
 	[Fact]
