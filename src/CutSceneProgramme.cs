@@ -5,7 +5,7 @@ using UnityEngine;
 /// blank placeholder for a fixed length of time, then raises cutSceneEndEvent.
 /// </summary>
 public class CutSceneProgramme : MonoBehaviour {
-	public const float CUT_SCENE_LENGTH = 3f;
+	private const float CUT_SCENE_LENGTH = 3f;
 
 	public static event System.Action cutSceneEndEvent;
 
