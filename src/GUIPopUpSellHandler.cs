@@ -130,9 +130,9 @@ public class GUIPopUpSellHandler : GUIStateHandler
 
                 if (_itemmallSlotList.Count > 0)
                 {
-                    // Sorting only runs on a non-empty list. The ids are parsed as integers, so
-                    // each of these entries needs a numeric id.
-                    _itemmallSlotList.Sort((x, y) => int.Parse(x._itemmallData._id) > int.Parse(y._itemmallData._id) ? 0 : 1);
+                    // Sorting only runs on a non-empty list, highest id first. The ids are parsed
+                    // as integers, so each of these entries needs a numeric id.
+                    _itemmallSlotList.Sort((x, y) => int.Parse(y._itemmallData._id).CompareTo(int.Parse(x._itemmallData._id)));
                 }
             }
         }
@@ -451,9 +451,9 @@ public class GUIPopUpSellHandler : GUIStateHandler
                 InvItemData itemData = inventory.getItemData(buyItemmallData._data._newItemUID);
                 if (itemData != null)
                 {
+                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                     ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                     TextResLang.get(GameConfig.TextResGroupEnum.Item, itemData.itemInfo.itemNameId), buyItemmallData._data._newQty));
-                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                 }
             }
             if (buyItemmallData._data._newCharUID != "0")
@@ -461,9 +461,9 @@ public class GUIPopUpSellHandler : GUIStateHandler
                 CharAttrib charAttrib = inventory.getCharAttrib(buyItemmallData._data._newCharUID);
                 if (charAttrib != null)
                 {
+                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                     ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                     TextResLang.get(GameConfig.TextResGroupEnum.Char, charAttrib.charInfo.charUniqueNameId), buyItemmallData._data._newQty));
-                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                 }
             }
             if (buyItemmallData._data._newSupporterUID != "0")
@@ -471,9 +471,9 @@ public class GUIPopUpSellHandler : GUIStateHandler
                 SupporterAttrib supporterAttrib = inventory.getSupporterAttrib(buyItemmallData._data._newSupporterUID);
                 if (supporterAttrib != null)
                 {
+                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                     ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                     TextResLang.get(GameConfig.TextResGroupEnum.Char, supporterAttrib.supporterInfo.charUniqueNameId), buyItemmallData._data._newQty));
-                    ret.Append(count++ > 0 ? "\n" : string.Empty);
                 }
             }
             bool isBuyEgg = false;
@@ -498,31 +498,31 @@ public class GUIPopUpSellHandler : GUIStateHandler
                     // Energy rewards add a fixed text with no amount.
                     if (data._addBattleEnergy > 0)
                     {
-                        ret.Append(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 52));
                         ret.Append(count++ > 0 ? "\n" : string.Empty);
+                        ret.Append(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 52));
                     }
                     if (data._addVersusEnergy > 0)
                     {
-                        ret.Append(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 53));
                         ret.Append(count++ > 0 ? "\n" : string.Empty);
+                        ret.Append(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 53));
                     }
                     if (data._addCash > 0)
                     {
+                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                         ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                         TextResLang.get(GameConfig.TextResGroupEnum.Attribute, 8), data._addCash));
-                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                     }
                     if (data._addGoldcoin > 0)
                     {
+                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                         ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                         TextResLang.get(GameConfig.TextResGroupEnum.Attribute, 9), data._addGoldcoin));
-                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                     }
                     if (data._addInvSize > 0)
                     {
+                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                         ret.Append(string.Format(TextResLang.get(GameConfig.TextResGroupEnum.Popup, 51),
                         TextResLang.get(GameConfig.TextResGroupEnum.Attribute, 12), data._addInvSize));
-                        ret.Append(count++ > 0 ? "\n" : string.Empty);
                     }
                     break;
                 }

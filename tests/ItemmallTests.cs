@@ -97,6 +97,17 @@ public class ItemmallTests : GameTest
 		Assert.Equal(700, inventory.goldcoin);
 		Assert.Equal(700, PlayerPrefs.GetInt("goldcoin"));
 		Assert.True(shows(granted(9, 700)));
+
+		tap("OK");
+		showSell("chargeGoldcoin", 0);
+		GameItemmallData shop = new GameItemmallData();
+		foreach (string id in new[] { "16", "17", "20", "16" })
+		{
+			shop._dataList.Add(new GameItemmallData.Data { _id = id, _type = "shop", _enableDoubleGain = id == "20" ? 1 : 0 });
+		}
+		GUIMainEventHandler.Instance.GetComponent<GUIPopUpSellHandler>().loadItemmallResult(true, shop);
+		frames(1);
+		Assert.NotNull(drawn("buyGold/double1/0"));
 	}
 
 	[Fact]
