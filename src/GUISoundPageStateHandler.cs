@@ -53,7 +53,7 @@ public class GUISoundPageStateHandler : GUIStateHandler {
 
 				// The handler is looked up or added on this same GameObject, and a newly added one
 				// is initialised before it is entered.
-				GUIStateHandler startPageHandler = (GUIStateHandler)attachComponentTo<GUIStartPageStateHandler>(gameObject);
+				GUIStateHandler startPageHandler = attachComponentTo<GUIStartPageStateHandler>(gameObject);
 				// Music starts before the switch because the start page only plays it itself when
 				// the sound page is turned off in config.
 				GUIStartPageEventHandler.Instance.playMusic( true );
@@ -69,7 +69,7 @@ public class GUISoundPageStateHandler : GUIStateHandler {
 				PlayerPrefs.SetInt("SoundEffect", GameConfig.EnableSoundEffect ? 1 : 0);
 				PlayerPrefs.Save();
                 
-				GUIStateHandler startPageHandler = (GUIStateHandler)attachComponentTo<GUIStartPageStateHandler>(gameObject);
+				GUIStateHandler startPageHandler = attachComponentTo<GUIStartPageStateHandler>(gameObject);
 				GUIStartPageEventHandler.Instance.updateState(startPageHandler);
 				return true;
 			}

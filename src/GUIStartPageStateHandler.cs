@@ -56,7 +56,7 @@ public class GUIStartPageStateHandler : GUIStateHandler {
 		// waiting for a tap.
 		if(GameConfig.PLAY168_LOGIN_DOOR)
 		{
-			GUIStateHandler pageState = (GUIStateHandler)attachComponentTo<GUILoginStateHandler>(gameObject);
+			GUIStateHandler pageState = attachComponentTo<GUILoginStateHandler>(gameObject);
 			if(pageState != null)
 			{
 				GUIStartPageEventHandler.Instance.updateState(pageState);
@@ -65,7 +65,7 @@ public class GUIStartPageStateHandler : GUIStateHandler {
 
 		if(GameConfig.MGAME_LOGIN_DOOR)
 		{
-			GUIStateHandler pageState = (GUIStateHandler)attachComponentTo<GUILoginStateHandler>(gameObject);
+			GUIStateHandler pageState = attachComponentTo<GUILoginStateHandler>(gameObject);
 			if(pageState != null)
 			{
 				GUIStartPageEventHandler.Instance.updateState(pageState);
@@ -147,7 +147,7 @@ public class GUIStartPageStateHandler : GUIStateHandler {
 			}
 			else
 			{
-				GUIStateHandler pageState = (GUIStateHandler)attachComponentTo<GUILoginStateHandler>(gameObject);
+				GUIStateHandler pageState = attachComponentTo<GUILoginStateHandler>(gameObject);
 				if(pageState != null)
 				{
 					GUIStartPageEventHandler.Instance.updateState(pageState);
@@ -214,7 +214,7 @@ public class GUIStartPageStateHandler : GUIStateHandler {
 			GUIStartPageEventHandler startPageEventHandler = GetComponent<GUIStartPageEventHandler>();
 			if(startPageEventHandler != null)
 			{
-				GUIStateHandler pageState = (GUIStateHandler)attachComponentTo<GUILoginStateHandler>(gameObject);
+				GUIStateHandler pageState = attachComponentTo<GUILoginStateHandler>(gameObject);
 				EnterStateStringParam stateParam = new EnterStateStringParam();
 				stateParam._stringParam = authorCode;
 				startPageEventHandler.updateState(pageState, stateParam);

@@ -195,9 +195,9 @@ public class GUIStateHandler : MonoBehaviour {
 			}
 			
 			component = gameObject.AddComponent<T>();
-			if(component is GUIStateHandler)
+			if(component is GUIStateHandler stateHandler)
 			{
-				((GUIStateHandler)(object)component).init();
+				stateHandler.init();
 			}
 			return component;
 		}

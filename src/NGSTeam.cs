@@ -35,24 +35,24 @@ public class NGSTeam : MonoBehaviour, PopupHandler, ItemmallPayStateListener
 		
 		if (_enableItemmallPay) {
 			if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.PURCHASED) {
-				_itemmallPay = gameObject.AddComponent<ItemmallPayPurchased>() as ItemmallPayPurchased;
+				_itemmallPay = gameObject.AddComponent<ItemmallPayPurchased>();
 			} else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.MMPAY) {
-				_itemmallPay = gameObject.AddComponent<ItemmallPayMMPayOffline>() as ItemmallPayMMPayOffline;
+				_itemmallPay = gameObject.AddComponent<ItemmallPayMMPayOffline>();
 			} else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.EGAMEPAY) {
-				_itemmallPay = gameObject.AddComponent<ItemmallPayEGamePayOffline>() as ItemmallPayEGamePayOffline;
+				_itemmallPay = gameObject.AddComponent<ItemmallPayEGamePayOffline>();
 			} else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.UNIPAY) {
-				_itemmallPay = gameObject.AddComponent<ItemmallPayUniPayOffline>() as ItemmallPayUniPayOffline;
+				_itemmallPay = gameObject.AddComponent<ItemmallPayUniPayOffline>();
 			} else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.XIAO_MI) {
-                _itemmallPay = gameObject.AddComponent<ItemmallPayXiaoMiOffline>() as ItemmallPayXiaoMiOffline;
+                _itemmallPay = gameObject.AddComponent<ItemmallPayXiaoMiOffline>();
             } else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.CMPAY)
             {
-                _itemmallPay = gameObject.AddComponent<ItemmallPayCMPayOffline>() as ItemmallPayCMPayOffline;
+                _itemmallPay = gameObject.AddComponent<ItemmallPayCMPayOffline>();
             }else if (GameConfig.ngsPayMethod == GameConfig.NGSPayMethod.EHOO)
             {
-                _itemmallPay = gameObject.AddComponent<ItemmallPayEhooPayOffline>() as ItemmallPayEhooPayOffline;
+                _itemmallPay = gameObject.AddComponent<ItemmallPayEhooPayOffline>();
             }
 			else {
-				_itemmallPay = gameObject.AddComponent<ItemmallPayPurchased>() as ItemmallPayPurchased;
+				_itemmallPay = gameObject.AddComponent<ItemmallPayPurchased>();
 			}
 			
 			_itemmallPay.init(this);
