@@ -479,14 +479,12 @@ public class GUIPopUpSellHandler : GUIStateHandler
             bool isBuyEgg = false;
             bool isRandomGift = false;
             Debug.Log(ret);
-            GameItemmallData.Data itemmalldata = null;
             // Only the first entry whose id matches the purchased id is read.
             foreach (GameItemmallData.Data data in _itemmallDataList)
             {
 
                 if (data._id == id)
                 {
-                    itemmalldata = data;
                     if (data._eggPoolGroupId > 0)
                     {
                         isBuyEgg = true;

@@ -37,7 +37,6 @@ public class GUISoundPageStateHandler : GUIStateHandler {
 	{
 		string groupName = componentGroup._groupName;
 		string name = component._name;
-		Rect rect = component._rect;
 		if(groupName == "soundPage")
 		{
 			if(name == "btnOpen")
